@@ -75,7 +75,7 @@ public class MenuPanel : MonoBehaviour
 
     public void OnQuit()
     {
-        GameManager.Instance.Exit();
+        Application.Quit();
     }
 
     #endregion

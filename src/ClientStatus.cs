@@ -1,0 +1,6 @@
+public enum ClientStatus
+{
+    Waiting,
+    Riding,
+    Finish,
+}

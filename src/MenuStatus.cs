@@ -1,0 +1,6 @@
+public enum MenuStatus
+{
+    Main,
+    Car,
+    Level,
+}

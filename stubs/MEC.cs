@@ -1,0 +1,42 @@
+// Replacement for the More Effective Coroutines library (MEC), written from its callers: runs
+// IEnumerator<float> coroutines each frame from an object of its own kept across scenes. A yielded
+// value is the scaled time to wait until: 0 waits a frame.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace MEC
+{
+    public class Timing : MonoBehaviour
+    {
+        private static Timing instance;
+        private static double localTime;
+        private static readonly List<IEnumerator<float>> routines = new List<IEnumerator<float>>();
+        private static readonly Dictionary<IEnumerator<float>, int> startFrames = new Dictionary<IEnumerator<float>, int>();
+
+        public static void RunCoroutine(IEnumerator<float> coroutine)
+        {
+            if (!instance)
+            {
+                instance = new GameObject("MEC").AddComponent<Timing>();
+                DontDestroyOnLoad(instance.gameObject);
+            }
+            if (!coroutine.MoveNext()) return;
+            routines.Add(coroutine);
+            startFrames[coroutine] = Time.frameCount;
+        }
+
+        public static float WaitForSeconds(float waitTime) => (float)(localTime + waitTime);
+
+        public static void KillCoroutines() => routines.Clear();
+
+        private void Update()
+        {
+            localTime += Time.deltaTime;
+            foreach (var routine in routines.ToArray())
+            {
+                if (!routines.Contains(routine) || startFrames[routine] == Time.frameCount || routine.Current > localTime + 0.001) continue;
+                if (!routine.MoveNext()) routines.Remove(routine);
+            }
+        }
+    }
+}
