@@ -28,7 +28,10 @@ public class CarManager : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
-    private int Selected => PlayerPrefs.GetInt("car", 0);
+    private int GetSelected()
+    {
+        return PlayerPrefs.GetInt("car", 0);
+    }
 
     private bool IsOwned(int i)
     {
@@ -37,7 +40,7 @@ public class CarManager : MonoBehaviour
 
     public void Open()
     {
-        index = Selected;
+        index = GetSelected();
         ShowCar();
     }
 
@@ -93,6 +96,6 @@ public class CarManager : MonoBehaviour
 
     public Material GetMaterial()
     {
-        return materials[Selected];
+        return materials[GetSelected()];
     }
 }

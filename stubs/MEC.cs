@@ -10,8 +10,7 @@ namespace MEC
     {
         private static Timing instance;
         private static double localTime;
-        private static readonly List<IEnumerator<float>> routines = new List<IEnumerator<float>>();
-        private static readonly Dictionary<IEnumerator<float>, int> startFrames = new Dictionary<IEnumerator<float>, int>();
+        private static readonly List<(IEnumerator<float> routine, int frame)> routines = new List<(IEnumerator<float>, int)>();
 
         public static void RunCoroutine(IEnumerator<float> coroutine)
         {
@@ -20,9 +19,7 @@ namespace MEC
                 instance = new GameObject("MEC").AddComponent<Timing>();
                 DontDestroyOnLoad(instance.gameObject);
             }
-            if (!coroutine.MoveNext()) return;
-            routines.Add(coroutine);
-            startFrames[coroutine] = Time.frameCount;
+            if (coroutine.MoveNext()) routines.Add((coroutine, Time.frameCount));
         }
 
         public static float WaitForSeconds(float waitTime) => (float)(localTime + waitTime);
@@ -32,10 +29,11 @@ namespace MEC
         private void Update()
         {
             localTime += Time.deltaTime;
-            foreach (var routine in routines.ToArray())
+            foreach (var entry in routines.ToArray())
             {
-                if (!routines.Contains(routine) || startFrames[routine] == Time.frameCount || routine.Current > localTime + 0.001) continue;
-                if (!routine.MoveNext()) routines.Remove(routine);
+                // A coroutine started this frame takes its next step on the next one.
+                if (!routines.Contains(entry) || entry.frame == Time.frameCount || entry.routine.Current > localTime + 0.001) continue;
+                if (!entry.routine.MoveNext()) routines.Remove(entry);
             }
         }
     }
