@@ -134,8 +134,8 @@ public static class Program
         menu.menuPanel = Add<MenuPanel>("MenuPanel", null, true, false);
         menu.menuPanel.buttonsTransform = new[]
         {
-            MakeButton("Start", menu.menuPanel.transform, () => menu.menuPanel.OnStart()),
-            MakeButton("Quit", menu.menuPanel.transform, () => menu.menuPanel.OnQuit()),
+            MakeButton("Start", menu.menuPanel.transform, menu.menuPanel.OnStart),
+            MakeButton("Quit", menu.menuPanel.transform, menu.menuPanel.OnQuit),
         };
 
         var car = menu.carPanel = Add<CarPanel>("CarPanel", null, true, false);
@@ -177,6 +177,7 @@ public static class Program
     private static void BuildLevel()
     {
         var taxi = Make("Taxi");
+        // The control goes first: it gives the car this frame's input before the car moves.
         taxi.AddComponent<CarUserControl>();
         var car = taxi.AddComponent<CarController>();
         car.playerTransform = taxi.transform;
