@@ -305,8 +305,7 @@ namespace UnityEngine
         private static List<MonoBehaviour> Behaviours() =>
             objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
-        internal static IEnumerable<GameObject> ActiveSubtree(GameObject go) =>
-            go.activeInHierarchy ? new[] { go }.Concat(go.transform.children.SelectMany(c => ActiveSubtree(c.gameObject))) : Enumerable.Empty<GameObject>();
+        internal static IEnumerable<GameObject> ActiveSubtree(GameObject go) => Subtree(go).Where(o => o.activeInHierarchy);
 
         internal static void Awaken(GameObject go)
         {
