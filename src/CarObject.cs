@@ -6,6 +6,6 @@ public class CarObject : MonoBehaviour
     private void Update()
     {
         // Pitch stays fixed at -90 while yaw keeps turning.
-        transform.eulerAngles = new Vector3(-90, transform.eulerAngles.y + Time.fixedDeltaTime * speed, 0);
+        transform.eulerAngles = new Vector3(-90, transform.eulerAngles.y + Time.deltaTime * speed, 0);
     }
 }

@@ -43,7 +43,7 @@ public class CinematicManager : MonoBehaviour
         var target = getOut ? point : seat;
         while (client.position != target)
         {
-            client.position = Vector3.MoveTowards(client.position, target, Time.fixedDeltaTime * speed);
+            client.position = Vector3.MoveTowards(client.position, target, Time.deltaTime * speed);
             client.LookAt(target);
             yield return 0;
         }

@@ -21,7 +21,7 @@ public class NonPlayableAction : MonoBehaviour
         int index = 0;
         while (gameObject && gameObject.activeInHierarchy)
         {
-            transform.position = Vector3.MoveTowards(transform.position, waypoints[index].position, Time.fixedDeltaTime * speed);
+            transform.position = Vector3.MoveTowards(transform.position, waypoints[index].position, Time.deltaTime * speed);
             transform.LookAt(waypoints[index].position);
             transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
 

@@ -31,9 +31,7 @@ public class TimeManager : MonoBehaviour
             return;
         if(CinematicManager.Instance.isShowing)
             return;
-        // Uses the fixed step, not the frame delta, so the countdown tracks frame count rather
-        // than wall time.
-        currentTime -= Time.fixedDeltaTime;
+        currentTime -= Time.deltaTime;
         timeUpdate?.Invoke(currentTime);
 
         // GameOver can fire again on a later frame until isGameOver is set.

@@ -78,7 +78,8 @@ public class LevelTests
         Assert.Contains("MainCamera at (0.0, 3.0, -6.0) yaw 0.0", shows[2]);
         Assert.Contains("Taxi material Yellow at (0.0, 0.0, 0.0) yaw 0.0", shows[3]);
         Assert.DoesNotContain("GameOverPanel", shows[3]);
-        Assert.NotEqual(shows[0].First(l => l.StartsWith("Pedestrian")), shows[3].First(l => l.StartsWith("Pedestrian")));
+        Assert.Equal(shows[0].First(l => l.StartsWith("Pedestrian")), shows[3].First(l => l.StartsWith("Pedestrian")));
+        Assert.NotEqual(shows[3].First(l => l.StartsWith("Pedestrian")), shows[4].First(l => l.StartsWith("Pedestrian")));
         Assert.Contains("Taxi material Yellow at (0.0, 0.0, 10.0) yaw 0.0", shows[4]);
     }
 }
