@@ -28,7 +28,7 @@ public class PublisherPanel : MonoBehaviour
         if(!GameManager.Instance.isPause)
         {
             GameManager.Instance.exit += Close;
-            Timing.RunCoroutine(RotateAsync());
+            Timing.RunCoroutine(RotateAsync().CancelWith(gameObject));
         }
         else
         {
@@ -55,10 +55,10 @@ public class PublisherPanel : MonoBehaviour
         {
             // Turns the icon 5 degrees clockwise each frame until the timer runs out.
             loadingImage.rectTransform.eulerAngles = new Vector3(0, 0, loadingImage.rectTransform.eulerAngles.z - 5);
-            publisherTime -= Time.fixedDeltaTime;
+            publisherTime -= Time.deltaTime;
             yield return 0;
         }
-        Timing.RunCoroutine(SplashScreenAsync());
+        Timing.RunCoroutine(SplashScreenAsync().CancelWith(gameObject));
     }
     private IEnumerator<float> SplashScreenAsync()
     {

@@ -37,4 +37,13 @@ namespace MEC
             }
         }
     }
+
+    public static class MECExtensionMethods
+    {
+        /// <summary>Ends the coroutine once the object is destroyed or inactive.</summary>
+        public static IEnumerator<float> CancelWith(this IEnumerator<float> coroutine, GameObject gameObject)
+        {
+            while (gameObject && gameObject.activeInHierarchy && coroutine.MoveNext()) yield return coroutine.Current;
+        }
+    }
 }
