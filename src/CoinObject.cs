@@ -49,8 +49,9 @@ public class CoinObject : MonoBehaviour
         transform.localPosition = defPosition;
         transform.localEulerAngles = Vector3.zero;
 
-        // Hides after timer × coins × maxLoopCount, e.g. 0.2 × 5 × 1 = 1 s with five coins.
-        LeanTween.delayedCall((timer * coins.Length) * maxLoopCount, () =>
+        // Hides after both passes: timer × coins × (maxLoopCount + 1), e.g. 0.2 × 5 × 2 = 2 s with
+        // five coins.
+        LeanTween.delayedCall((timer * coins.Length) * (maxLoopCount + 1), () =>
         {
             gameObject.SetActive(false);
         });
@@ -77,7 +78,7 @@ public class CoinObject : MonoBehaviour
 
         LeanTween.moveLocal(coins[index], goPosition, timer).setOnComplete(() =>
         {
-            coins[index].SetActive(true);
+            coins[index].SetActive(false);
         });
 
         // Each coin starts differenceTimer after the previous one.
