@@ -8,11 +8,11 @@ public class CoinsPanel : MonoBehaviour
     private void Start()
     {
         // Subscribes, then fills the text at once so it shows money before the first change.
-        PlayerManager.Instance.coinUpdated += CointUpdate;
-        CointUpdate();
+        PlayerManager.Instance.coinUpdated += CoinUpdate;
+        CoinUpdate();
     }
 
-    private void CointUpdate()
+    private void CoinUpdate()
     {
         coinText.text = "$ " + PlayerManager.Instance.CurrentMoney;
     }
