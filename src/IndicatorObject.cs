@@ -35,7 +35,6 @@ public class IndicatorObject : MonoBehaviour
     {
         // Module structs write straight through to the particle system, so nothing is assigned
         // back.
-        ParticleSystem.MainModule mainModule = particle.main;
         ParticleSystem.ColorOverLifetimeModule colorOverLifetimeModule 
             = particle.colorOverLifetime;
         colorOverLifetimeModule.color = color;

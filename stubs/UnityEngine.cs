@@ -178,10 +178,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         private Color colour = Color.white;
-        public MainModule main => new MainModule();
         public ColorOverLifetimeModule colorOverLifetime => new ColorOverLifetimeModule { system = this };
-
-        public struct MainModule { }
 
         public struct ColorOverLifetimeModule
         {
