@@ -38,7 +38,7 @@ public class LevelPanel : MonoBehaviour
         List<float> pos = new List<float>();
         foreach (var button in buttons)
         {
-            (button.transform as RectTransform).gameObject.SetActive(false);
+            button.gameObject.SetActive(false);
         }
 
         yield return Timing.WaitForSeconds(.5f);
@@ -47,7 +47,7 @@ public class LevelPanel : MonoBehaviour
             var b = buttons[i].transform as RectTransform;
             // Targets come from the rectTransform array with the same index, so it must be at
             // least as long as buttons.
-            b.sizeDelta = new Vector2(rectTransform[i].sizeDelta.x, rectTransform[i].sizeDelta.y);
+            b.sizeDelta = rectTransform[i].sizeDelta;
             buttons[i].interactable = false;
             pos.Add(rectTransform[i].anchoredPosition.x);
             b.anchoredPosition = new Vector2(1000, b.anchoredPosition.y);
@@ -66,11 +66,11 @@ public class LevelPanel : MonoBehaviour
         }
 
         yield return Timing.WaitForSeconds(timer + 1);
-        var selectStage = GameManager.Instance.GetMaxStage();
+        var maxStage = GameManager.Instance.GetMaxStage();
         for (int i = 0; i < buttons.Length; i++)
         {
             // Levels up to and including the max stage are unlocked, counted from index zero.
-            buttons[i].interactable = i <= selectStage;
+            buttons[i].interactable = i <= maxStage;
         }
 
         MenuManager.Instance.isAnimating = false;
