@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class TimeManager : MonoBehaviour
 {
-    public float currentTime = 120;
+    public float currentTime = maxTime;
     public delegate void TimeUpdate(float t);
     public TimeUpdate timeUpdate;
     public const float maxTime = 120;
@@ -45,9 +45,7 @@ public class TimeManager : MonoBehaviour
     {
         // Bonus is 50 plus a tenth of what is left: with 30 left it adds 53 and gives 83. It can
         // exceed maxTime.
-        var addT = currentTime;
-        addT /= 10;
-        currentTime += additionalTime + addT;
+        currentTime += additionalTime + currentTime / 10;
         timeUpdate?.Invoke(currentTime);
     }
 }
