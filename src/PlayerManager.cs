@@ -97,14 +97,14 @@ public class PlayerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the seat nearer to dist; on a tie seat 1 wins. Requires a car.
+    /// Returns the seat nearer to position; on a tie seat 1 wins. Requires a car.
     /// </summary>
-    public Vector3 GetNearestExit(Vector3 dist)
+    public Vector3 GetNearestExit(Vector3 position)
     {
-        float distString1 = Vector3.Distance(dist, m_Car.taxiSit1.position);
-        float distString2 = Vector3.Distance(dist, m_Car.taxiSit2.position);
+        float distanceSit1 = Vector3.Distance(position, m_Car.taxiSit1.position);
+        float distanceSit2 = Vector3.Distance(position, m_Car.taxiSit2.position);
 
-        if (distString1 > distString2)
+        if (distanceSit1 > distanceSit2)
         {
             //Sit 2
             return m_Car.taxiSit2.position;
@@ -116,13 +116,13 @@ public class PlayerManager : MonoBehaviour
         }
     }
 
-    public CinematicType GetNearestExitScene(Vector3 dist)
+    public CinematicType GetNearestExitScene(Vector3 position)
     {
-        float distString1 = Vector3.Distance(dist, m_Car.taxiSit1.position);
-        float distString2 = Vector3.Distance(dist, m_Car.taxiSit2.position);
+        float distanceSit1 = Vector3.Distance(position, m_Car.taxiSit1.position);
+        float distanceSit2 = Vector3.Distance(position, m_Car.taxiSit2.position);
 
         // A riding client gets the get-out cinematic on that side, anyone else the plain side.
-        if (distString1 > distString2)
+        if (distanceSit1 > distanceSit2)
         {
             //Sit 2
             if (ClientManager.Instance.clientStatus == ClientStatus.Riding) return CinematicType.RightGetOut;
