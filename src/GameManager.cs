@@ -59,15 +59,15 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.SetInt("stage", stage);
     }
 
-    public void SelectStage(int l)
+    public void SelectStage(int level)
     {
         // Selecting maxLevel loads scene 0 and leaves stage and the saved progress unchanged.
-        if (l == maxLevel)
+        if (level == maxLevel)
         {
             UnityEngine.SceneManagement.SceneManager.LoadScene(0);
             return;
         }
-        stage = l;
+        stage = level;
         StartStage();
         Save();
         LoadingPanel.Instance.Loading();
