@@ -108,9 +108,9 @@ public class LoadingPanel : MonoBehaviour
         //Set Loading to half
         bool isDone = false;
         // A quarter instead of half and no first delay: with 10, 2.5 s fill and a 2.5 s hold.
-        float half = loadingTime / 4f;
+        float quarter = loadingTime / 4f;
 
-        LeanTween.value(0.1f, 0.5f, half).setOnUpdate((float f) =>
+        LeanTween.value(0.1f, 0.5f, quarter).setOnUpdate((float f) =>
         {
             image.fillAmount = f;
         }).setOnComplete(() =>
@@ -123,7 +123,7 @@ public class LoadingPanel : MonoBehaviour
             yield return 0;
         }
 
-        yield return Timing.WaitForSeconds(half);
+        yield return Timing.WaitForSeconds(quarter);
 
         //Load next scene
         AsyncOperation operation = SceneManager.LoadSceneAsync((int)Level.MainMenu);
